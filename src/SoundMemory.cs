@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using UnityEngine.UI;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[global::System.Serializable]
+public class SoundMemory : MonoBehaviour
+{
+	public float initialVolume;
+	
+	public virtual void Start()
+	{
+		this.initialVolume = ((AudioSource) this.GetComponent(typeof(AudioSource))).volume;
+	}
+	
+	public virtual void Update()
+	{
+	}
+}
