@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using UnityEngine.UI;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[global::System.Serializable]
+public class ChatIconMaster : MonoBehaviour
+{
+	public bool initialized;
+	
+	public bool faded;
+}
