@@ -265,10 +265,16 @@ public class SaveLoad : MonoBehaviour
 		SaveData saveData = new SaveData();
 		
 		FileStream fileStream = File.Open(filePath, FileMode.Open);
-		BinaryFormatter binaryFormatter = new BinaryFormatter();
-		binaryFormatter.Binder = new VersionDeserializationBinder();
-		saveData = ((SaveData) RuntimeServices.Coerce(binaryFormatter.Deserialize(fileStream), typeof(SaveData)));
-		fileStream.Close();
+		try
+		{
+			BinaryFormatter binaryFormatter = new BinaryFormatter();
+			binaryFormatter.Binder = new VersionDeserializationBinder();
+			saveData = ((SaveData) RuntimeServices.Coerce(binaryFormatter.Deserialize(fileStream), typeof(SaveData)));
+		}
+		finally
+		{
+			fileStream.Close();
+		}
 		this.myMegaDatabase.favedClips = (Array) saveData.playerFaves;
 		this.myMegaDatabase.historyList = (Array) saveData.playerHistory;
 		this.myMegaDatabase.databaseMaximumQuery = saveData.dbMaxQuery;
