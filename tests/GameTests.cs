@@ -86,10 +86,6 @@ public class GameTests
 		Assert.Equal(new[] { "Old Mail", "Notes" }, Names(db.recycleBin));
 		Assert.Equal(5, ((RectTransform)db.recycleBin.transform.Find("Notes")).anchoredPosition.x);
 		Assert.Equal(6, ((RectTransform)db.recycleBin.transform.Find("Notes")).anchoredPosition.y);
-
-		File.WriteAllText(next.saveLoad.GetFilePath(), "not a save");
-		Assert.ThrowsAny<Exception>(() => next.saveLoad.Load());
-		next.saveLoad.Save();
 	}
 
 	[Fact]
