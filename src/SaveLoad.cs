@@ -261,7 +261,6 @@ public class SaveLoad : MonoBehaviour
 	
 	public virtual void Load(string filePath)
 	{
-		bool flag = true;
 		SaveData saveData = new SaveData();
 		
 		FileStream fileStream = File.Open(filePath, FileMode.Open);
@@ -350,7 +349,7 @@ public class SaveLoad : MonoBehaviour
 			num2++;
 			num4++;
 		}
-		if (this.myChatIcon.gameObject.activeSelf == flag)
+		if (this.myChatIcon.gameObject.activeSelf)
 		{
 			this.myChatIcon.initialized = true;
 			this.myChatIcon.faded = true;

@@ -40,8 +40,7 @@ public class SettingsWindow : MonoBehaviour
 	
 	public virtual void RefreshSettings()
 	{
-		bool flag = true;
-		if (this.alreadyRefreshedThisFrame == flag)
+		if (this.alreadyRefreshedThisFrame)
 		{
 			return;
 		}
@@ -59,8 +58,7 @@ public class SettingsWindow : MonoBehaviour
 	
 	public virtual void UpdateSettings()
 	{
-		bool flag = true;
-		if (this.glareToggle.isOn == flag)
+		if (this.glareToggle.isOn)
 		{
 			this.filmEffect.enabled = false;
 		}

@@ -35,10 +35,9 @@ public class TitleLetter : MonoBehaviour
 	
 	public virtual void Update()
 	{
-	    bool flag = true;
 		if (this.state == 1 && !(Time.time <= this.timeToDie))
 		{
-			if (this.iAmTheLastOne == flag)
+			if (this.iAmTheLastOne)
 			{
 				this.theCanvas.gameObject.SetActive(true);
 				this.gameCamera.gameObject.SetActive(true);

@@ -22,9 +22,7 @@ public class ToggleGUI : MonoBehaviour
 	
 	public virtual void Toggle()
 	{
-		bool flag = true;
-		
-		if (this.obj.activeInHierarchy == flag)
+		if (this.obj.activeInHierarchy)
 		{
 			this.obj.SetActive(false);
 		}

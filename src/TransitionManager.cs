@@ -75,11 +75,10 @@ public class TransitionManager : MonoBehaviour
 
     public virtual IEnumerator NowDoExit()
 	{
-		bool flag = true;
 		this.fading = false;
 		this.FadeToBlackImage.color = new Color(0f, 0f, 0f, 1f);
 		yield return null;
-		if (flag == this.showCredits)
+		if (this.showCredits)
 		{
 			this.creditsCamera.gameObject.SetActive(true);
 			this.fTube1.gameObject.SetActive(false);
@@ -93,8 +92,7 @@ public class TransitionManager : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool flag = true;
-		if (this.fading == flag)
+		if (this.fading)
 		{
 			if (Time.time <= this.timetoDie)
 			{
@@ -115,10 +113,9 @@ public class TransitionManager : MonoBehaviour
 	
 	public virtual void Quit()
 	{
-		bool flag = true;
 		if (!this.fading)
 		{
-			if (this.myChat.state == "LockedOff" && this.myDB.finishedGame != flag)
+			if (this.myChat.state == "LockedOff" && !this.myDB.finishedGame)
 			{
 				this.showCredits = true;
 				this.myDB.finishedGame = true;

@@ -28,10 +28,9 @@ public class VideoSlider : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool flag = true;
 		float seek;
 		seek = default(float);
-		if (this.myClip.subtitleDirty != flag)
+		if (!this.myClip.subtitleDirty)
 		{
 			seek = this.myVT.GetSeek(true);
 			this.lastSet = seek;
