@@ -23,8 +23,7 @@ public class SliderDragger : MonoBehaviour
 	
 	public virtual void CheckSpeed()
 	{
-		Color color = this.cr.GetColor();
-		if ((color) == this.initColor && this.myVT.rate == 0)
+		if (this.cr.GetColor() == this.initColor && this.myVT.rate == 0)
 		{
 			this.myVT.rate = 1.0F;
 			this.myVT.SetSeeking(false);

@@ -19,20 +19,16 @@ public class VideoSlider : MonoBehaviour
 	
 	public virtual void OnEnable()
 	{
-		float seek;
-		seek = default(float);
-		seek = this.myVT.GetSeek(true);
+		float seek = this.myVT.GetSeek(true);
 		this.lastSet = seek;
 		this.mySlider.value = seek;
 	}
 	
 	public virtual void Update()
 	{
-		float seek;
-		seek = default(float);
 		if (!this.myClip.subtitleDirty)
 		{
-			seek = this.myVT.GetSeek(true);
+			float seek = this.myVT.GetSeek(true);
 			this.lastSet = seek;
 			this.mySlider.value = seek;
 		}
@@ -40,11 +36,9 @@ public class VideoSlider : MonoBehaviour
 	
 	public virtual void OnValueChanged()
 	{
-		if ((this.mySlider.value) != this.lastSet)
+		if (this.mySlider.value != this.lastSet)
 		{
-			float value;
-			value = default(float);
-			value = this.mySlider.value;
+			float value = this.mySlider.value;
 			this.myVT.SetSeeking(true);
 			this.myVT.rate = 0.0F;
 			this.myClip.movieScrub = value;
