@@ -70,9 +70,9 @@ public class SaveLoad : MonoBehaviour
 	public virtual string GetFilePath()
 	{
 		AndroidPermissions androidPermissions = ((AndroidPermissions) UnityEngine.Object.FindObjectOfType(typeof(AndroidPermissions)));
-		return (!((global::UnityEngine.Object) androidPermissions))
-			? global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::UnityEngine.Application.persistentDataPath, "/"), this.currentFilePath)
-			: global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(androidPermissions.ExternalDirectory(), "/"), this.currentFilePath);
+		return !androidPermissions
+			? Application.persistentDataPath + "/" + this.currentFilePath
+			: androidPermissions.ExternalDirectory() + "/" + this.currentFilePath;
 	}
 	
 	public virtual void Save()
@@ -90,7 +90,7 @@ public class SaveLoad : MonoBehaviour
 		{
 			object obj = enumerator.Current;
 			arrayList = ((ArrayList) RuntimeServices.Coerce(obj, typeof(ArrayList)));
-			print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("flag(", num), ") = "), arrayList[4]));
+			print("flag(" + num + ") = " + arrayList[4]);
 			UnityRuntimeServices.Update(enumerator, arrayList);
 			num++;
 		}
@@ -100,7 +100,7 @@ public class SaveLoad : MonoBehaviour
 		{
 			object obj2 = enumerator2.Current;
 			text = ((string) RuntimeServices.Coerce(obj2, typeof(string)));
-			print(global::Boo.Lang.Runtime.RuntimeServices.op_Addition("history: ", text));
+			print("history: " + text);
 			UnityRuntimeServices.Update(enumerator2, text);
 		}
 	}

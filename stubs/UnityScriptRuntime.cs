@@ -7,7 +7,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static string op_Addition(string left, object right) => left + right;
 		public static object Coerce(object value, Type type) => value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
 		public static bool EqualityOperator(object left, object right) => Equals(left, right);
 	}
