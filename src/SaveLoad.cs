@@ -123,36 +123,36 @@ public class SaveLoad : MonoBehaviour
 			UnityRuntimeServices.Update(enumerator, arrayList);
 			num++;
 		}
-		Array array3 = new Array();
-		Array array4 = new Array();
-		Array array5 = new Array();
-		Array array6 = new Array();
-		Array array7 = new Array();
-		Array array8 = new Array();
+		Array desktopIcons = new Array();
+		Array desktopX = new Array();
+		Array desktopY = new Array();
+		Array binIcons = new Array();
+		Array binX = new Array();
+		Array binY = new Array();
 		RectTransform rectTransform = null;
 		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.myMegaDatabase.recycleBin.transform);
 		while (enumerator2.MoveNext())
 		{
 			object obj2 = enumerator2.Current;
 			Transform transform = ((Transform) RuntimeServices.Coerce(obj2, typeof(Transform)));
-			array6.Add(transform.gameObject.name);
+			binIcons.Add(transform.gameObject.name);
 			UnityRuntimeServices.Update(enumerator2, transform);
 			rectTransform = ((RectTransform) transform.GetComponent(typeof(RectTransform)));
 			UnityRuntimeServices.Update(enumerator2, transform);
-			array7.Add(rectTransform.anchoredPosition.x);
-			array8.Add(rectTransform.anchoredPosition.y);
+			binX.Add(rectTransform.anchoredPosition.x);
+			binY.Add(rectTransform.anchoredPosition.y);
 		}
 		IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(this.myMegaDatabase.desktopContainer.transform);
 		while (enumerator3.MoveNext())
 		{
 			object obj3 = enumerator3.Current;
 			Transform transform2 = ((Transform) RuntimeServices.Coerce(obj3, typeof(Transform)));
-			array3.Add(transform2.gameObject.name);
+			desktopIcons.Add(transform2.gameObject.name);
 			UnityRuntimeServices.Update(enumerator3, transform2);
 			rectTransform = ((RectTransform) transform2.GetComponent(typeof(RectTransform)));
 			UnityRuntimeServices.Update(enumerator3, transform2);
-			array4.Add(rectTransform.anchoredPosition.x);
-			array5.Add(rectTransform.anchoredPosition.y);
+			desktopX.Add(rectTransform.anchoredPosition.x);
+			desktopY.Add(rectTransform.anchoredPosition.y);
 		}
 		saveData.subtitlesEnabled = this.myMegaDatabase.subtitlesEnabled;
 		saveData.glareEnabled = this.myMegaDatabase.glareEnabled;
@@ -166,33 +166,33 @@ public class SaveLoad : MonoBehaviour
 		saveData.lastWatchedID = this.myMegaDatabase.lastMovieWatched;
 		saveData.playerQuery = (int[]) this.myMegaDatabase.RecordQuery().ToBuiltin(typeof(int));
 		saveData.finishedGame = this.myMegaDatabase.finishedGame;
-		saveData.iconsInDesktop = (string[]) array3.ToBuiltin(typeof(string));
-		saveData.positionsInDesktopX = (float[]) array4.ToBuiltin(typeof(float));
-		saveData.positionsInDesktopY = (float[]) array5.ToBuiltin(typeof(float));
-		saveData.iconsInBin = (string[]) array6.ToBuiltin(typeof(string));
-		saveData.positionsInBinX = (float[]) array7.ToBuiltin(typeof(float));
-		saveData.positionsInBinY = (float[]) array8.ToBuiltin(typeof(float));
-		Array array9 = new Array();
-		Array array10 = new Array();
-		Array array11 = new Array();
+		saveData.iconsInDesktop = (string[]) desktopIcons.ToBuiltin(typeof(string));
+		saveData.positionsInDesktopX = (float[]) desktopX.ToBuiltin(typeof(float));
+		saveData.positionsInDesktopY = (float[]) desktopY.ToBuiltin(typeof(float));
+		saveData.iconsInBin = (string[]) binIcons.ToBuiltin(typeof(string));
+		saveData.positionsInBinX = (float[]) binX.ToBuiltin(typeof(float));
+		saveData.positionsInBinY = (float[]) binY.ToBuiltin(typeof(float));
+		Array windowsX = new Array();
+		Array windowsY = new Array();
+		Array windowsOpen = new Array();
 		int num2 = 0;
 		GameObject[] array12 = windows;
 		int num3 = array12.Length;
 		while (num2 < num3)
 		{
 			GameObject gameObject = array12[num2];
-			array9.Add(gameObject.transform.position.x);
-			array10.Add(gameObject.transform.position.y);
-			array11.Add(gameObject.activeInHierarchy);
+			windowsX.Add(gameObject.transform.position.x);
+			windowsY.Add(gameObject.transform.position.y);
+			windowsOpen.Add(gameObject.activeInHierarchy);
 			num2++;
 		}
-		saveData.windowsPositionsX = (float[]) array9.ToBuiltin(typeof(float));
-		saveData.windowsPositionsY = (float[]) array10.ToBuiltin(typeof(float));
-		saveData.windowsOpen = (bool[]) array11.ToBuiltin(typeof(bool));
+		saveData.windowsPositionsX = (float[]) windowsX.ToBuiltin(typeof(float));
+		saveData.windowsPositionsY = (float[]) windowsY.ToBuiltin(typeof(float));
+		saveData.windowsOpen = (bool[]) windowsOpen.ToBuiltin(typeof(bool));
 		saveData.searchString = this.myMegaDatabase.myTextField.text;
 		saveData.detailID = this.myMegaDatabase.lastDetailID;
-		Array array13 = new Array();
-		Array array14 = new Array();
+		Array chatStrings = new Array();
+		Array chatColors = new Array();
 		IEnumerator enumerator4 = UnityRuntimeServices.GetEnumerator(this.myChatContainer.transform);
 		while (enumerator4.MoveNext())
 		{
@@ -200,26 +200,26 @@ public class SaveLoad : MonoBehaviour
 			Transform transform3 = ((Transform) RuntimeServices.Coerce(obj4, typeof(Transform)));
 			Text text = ((Text) transform3.GetComponent(typeof(Text)));
 			UnityRuntimeServices.Update(enumerator4, transform3);
-			array13.Add(text.text);
+			chatStrings.Add(text.text);
 			if (text.color == Color.grey)
 			{
-				array14.Add("grey");
+				chatColors.Add("grey");
 			}
 			else if (text.color == Color.red)
 			{
-				array14.Add("red");
+				chatColors.Add("red");
 			}
 			else if (text.color == Color.blue)
 			{
-				array14.Add("blue");
+				chatColors.Add("blue");
 			}
 			else
 			{
-				array14.Add("dGrey");
+				chatColors.Add("dGrey");
 			}
 		}
-		saveData.chatStrings = (string[]) array13.ToBuiltin(typeof(string));
-		saveData.chatColors = (string[]) array14.ToBuiltin(typeof(string));
+		saveData.chatStrings = (string[]) chatStrings.ToBuiltin(typeof(string));
+		saveData.chatColors = (string[]) chatColors.ToBuiltin(typeof(string));
 		saveData.chatResponse = this.myChatBox.waitingForResponse;
 		saveData.chatState = this.myChatBox.state;
 		saveData.chatButton = this.myChatBox.myChatButton.gameObject.activeSelf;
